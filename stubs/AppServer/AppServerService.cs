@@ -108,10 +108,12 @@ namespace AppServer
          pDataOUT = new object[] { Answer("BuscarPathProgramaArreglo", pArrPrograma, pStParams, pStTipUsua, pStCodUsua) };
       }
 
+      /// <summary>
+      /// Answers with the length of its answer line, so the number depends on the input and the session.
+      /// </summary>
       public int GenerarRMT(object[] pDataIN)
       {
-         Answer("GenerarRMT", pDataIN);
-         return pDataIN.Length;
+         return Answer("GenerarRMT", pDataIN).Length;
       }
 
       public void AsignaEmpresa(object[] pDataIN)
