@@ -561,12 +561,16 @@ public class AppServerComProxy : IAppServerComProxy, Midas.IAppServer, IDisposab
 
    /// <summary>
    /// Each call creates a new channel from the two values and stores them for later reconnects; the
-   /// previous channel is replaced without being closed.
+   /// previous channel, often faulted, is aborted.
    /// </summary>
    public void Set_Appserver(string valueA, string valueB)
    {
       g_valueA = valueA;
       g_valueB = valueB;
+      if (com != null)
+      {
+         ((IClientChannel)com).Abort();
+      }
       ServiceWrapper<ServiceReference.IAppServerService> wrapper = new ServiceWrapper<ServiceReference.IAppServerService>(valueA, valueB);
       com = wrapper.Channel;
    }

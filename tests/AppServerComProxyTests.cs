@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
@@ -59,6 +61,9 @@ namespace AppServerComBridge.Tests
          Assert.Equal(new object[] { "ana" }, dataOut);
          Assert.Equal(1, proxy.ProgramLogin(new object[] { "" }, out dataOut, out error));
          Assert.Equal("No user was given", error);
+         LogIn("bea");
+         LogIn("ana");
+         Assert.Single(IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections(), c => c.State == TcpState.Established && c.RemoteEndPoint.ToString() == address);
       }
 
       [Fact]
