@@ -1,5 +1,6 @@
 // Stand-in for the application server, which cannot be had here: hosts AppServerService until killed.
 using System;
+using System.ServiceModel;
 using System.Threading;
 
 
@@ -12,8 +13,8 @@ namespace AppServer
       /// </summary>
       public static void Main(string[] args)
       {
-         AppServerService.Open(args[0], args[1]);
-         Console.WriteLine("Stand-in application server at net.tcp://" + args[0] + "/" + args[1]);
+         ServiceHost host = AppServerService.Open(args[0], args[1]);
+         Console.WriteLine("Stand-in application server at " + host.Description.Endpoints[0].Address);
          Thread.Sleep(Timeout.Infinite);
       }
    }
