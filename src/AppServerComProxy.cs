@@ -36,8 +36,8 @@ public class AppServerComProxy : IAppServerComProxy, Midas.IAppServer, IDisposab
    /// <summary>
    /// Last Set_Appserver arguments, reused by InicializaServer to build the new channel.
    /// </summary>
-   private string g_valueA;
-   private string g_valueB;
+   private string g_hostAndPort;
+   private string g_servicePath;
 
    readonly string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
    
@@ -552,7 +552,7 @@ public class AppServerComProxy : IAppServerComProxy, Midas.IAppServer, IDisposab
    /// </summary>
    void InicializaServer()
    {
-      Set_Appserver(g_valueA, g_valueB);
+      Set_Appserver(g_hostAndPort, g_servicePath);
       if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
       {
           throw new COMException(g_Txterror);
@@ -563,15 +563,15 @@ public class AppServerComProxy : IAppServerComProxy, Midas.IAppServer, IDisposab
    /// Each call creates a new channel from the two values and stores them for later reconnects; the
    /// previous channel, often faulted, is aborted.
    /// </summary>
-   public void Set_Appserver(string valueA, string valueB)
+   public void Set_Appserver(string hostAndPort, string servicePath)
    {
-      g_valueA = valueA;
-      g_valueB = valueB;
+      g_hostAndPort = hostAndPort;
+      g_servicePath = servicePath;
       if (com != null)
       {
          ((IClientChannel)com).Abort();
       }
-      ServiceWrapper<ServiceReference.IAppServerService> wrapper = new ServiceWrapper<ServiceReference.IAppServerService>(valueA, valueB);
+      ServiceWrapper<ServiceReference.IAppServerService> wrapper = new ServiceWrapper<ServiceReference.IAppServerService>(hostAndPort, servicePath);
       com = wrapper.Channel;
    }
 

@@ -14,7 +14,7 @@ namespace AppServerComBridge
       /// <summary>
       /// Must be called before any other member, since it creates the service channel they all use.
       /// </summary>
-      void Set_Appserver(string valueA, string valueB);
+      void Set_Appserver(string hostAndPort, string servicePath);
       int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
       int Generic(object pDataIN, out object pDataOUT);
       DateTime BuscarFechaServidor();

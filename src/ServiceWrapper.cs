@@ -4,8 +4,7 @@ using System.ServiceModel;
 namespace KactusDiscovery
 {
    /// <summary>
-   /// Opens a session channel of contract T to the service at net.tcp://{valueA}/{valueB}, where
-   /// valueA is host:port and valueB the service's path.
+   /// Opens a session channel of contract T to the service at net.tcp://{hostAndPort}/{servicePath}.
    /// </summary>
    public class ServiceWrapper<T>
    {
@@ -14,10 +13,10 @@ namespace KactusDiscovery
       /// </summary>
       public T Channel { get; private set; }
 
-      public ServiceWrapper(string valueA, string valueB)
+      public ServiceWrapper(string hostAndPort, string servicePath)
       {
          // The contract requires sessions, which NetTcpBinding carries.
-         var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + valueA + "/" + valueB));
+         var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + hostAndPort + "/" + servicePath));
          Channel = factory.CreateChannel();
       }
    }

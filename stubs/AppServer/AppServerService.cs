@@ -19,12 +19,12 @@ namespace AppServer
       private object company;
 
       /// <summary>
-      /// Hosts the service on NetTcpBinding at net.tcp://{valueA}/{valueB}, as Set_Appserver calls it.
+      /// Hosts the service on NetTcpBinding at net.tcp://{hostAndPort}/{servicePath}, as Set_Appserver calls it.
       /// </summary>
-      public static ServiceHost Open(string valueA, string valueB)
+      public static ServiceHost Open(string hostAndPort, string servicePath)
       {
          var host = new ServiceHost(typeof(AppServerService));
-         host.AddServiceEndpoint(typeof(IAppServerService), new NetTcpBinding(SecurityMode.None), "net.tcp://" + valueA + "/" + valueB);
+         host.AddServiceEndpoint(typeof(IAppServerService), new NetTcpBinding(SecurityMode.None), "net.tcp://" + hostAndPort + "/" + servicePath);
          host.Open();
          return host;
       }
