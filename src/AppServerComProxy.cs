@@ -1,5 +1,4 @@
 using System;
-using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
 using KactusDiscovery;
@@ -517,7 +516,7 @@ public class AppServerComProxy : IAppServerComProxy, Midas.IAppServer, IDisposab
        {
            throw new COMException(ex.Message);
        }
-       catch (CommunicationException ex)
+       catch (CommunicationException)
        {
            InicializaServer();
            var data = (object[])pDataIN;
@@ -526,7 +525,7 @@ public class AppServerComProxy : IAppServerComProxy, Midas.IAppServer, IDisposab
            return res;
 
        }
-       catch (TimeoutException ex)
+       catch (TimeoutException)
        {
            InicializaServer();
            var data = (object[])pDataIN;
